@@ -116,7 +116,7 @@ namespace UnityEngine {
         routine.advance();
       }
 
-      foreach (var (obj, time) in Engine.destroys.Where(pending => pending.time <= Time.now).ToArray()) {
+      foreach (var (obj, time) in Engine.destroys.Where(pending => pending.time <= Time.now + 1e-6).ToArray()) {
         Engine.destroys.Remove((obj, time));
         obj.destroyed = true;
         Engine.scene.Remove(obj);

@@ -37,7 +37,7 @@ namespace UnityEngine {
     }
 
     public static void Destroy(Object obj, float t) {
-      Engine.destroy((GameObject)obj, Time.time + t);
+      Engine.destroy((GameObject)obj, Time.now + t);
     }
 
     /// <summary>
@@ -161,8 +161,8 @@ namespace UnityEngine {
     public int frame;
     public double until;
 
-    public bool ready => this.wait is WaitForSeconds ? Time.time >= this.until
-      : this.wait is WaitForSecondsRealtime ? Time.unscaledTime >= this.until
+    public bool ready => this.wait is WaitForSeconds ? Time.now >= this.until - 1e-6
+      : this.wait is WaitForSecondsRealtime ? Time.unscaled >= this.until - 1e-6
       : !(this.wait is WaitForEndOfFrame) && this.frame < Engine.frameCount;
 
     public void advance() {
@@ -172,8 +172,8 @@ namespace UnityEngine {
       }
       this.wait = this.iterator.Current;
       this.frame = Engine.frameCount;
-      this.until = this.wait is WaitForSeconds seconds ? Time.time + seconds.seconds
-        : this.wait is WaitForSecondsRealtime realtime ? Time.unscaledTime + realtime.seconds : 0;
+      this.until = this.wait is WaitForSeconds seconds ? Time.now + seconds.seconds
+        : this.wait is WaitForSecondsRealtime realtime ? Time.unscaled + realtime.seconds : 0;
     }
   }
 
