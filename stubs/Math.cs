@@ -18,18 +18,18 @@ namespace UnityEngine {
     public static Vector3 up => new Vector3(0, 1, 0);
     public static Vector3 forward => new Vector3(0, 0, 1);
 
-    public float this[int index] => index == 0 ? this.x : index == 1 ? this.y : this.z;
+    internal float this[int index] => index == 0 ? this.x : index == 1 ? this.y : this.z;
 
     public float magnitude => MathF.Sqrt(this.x * this.x + this.y * this.y + this.z * this.z);
 
-    public Vector3 normalized => this.magnitude > 1e-5f ? this * (1 / this.magnitude) : Vector3.zero;
+    internal Vector3 normalized => this.magnitude > 1e-5f ? this * (1 / this.magnitude) : Vector3.zero;
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
     public static Vector3 operator *(float d, Vector3 a) => a * d;
 
-    public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+    internal static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp(t, 0, 1);
 

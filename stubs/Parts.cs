@@ -48,7 +48,7 @@ namespace UnityEngine {
 
   public struct RaycastHit {
     public Collider collider;
-    public float distance;
+    internal float distance;
 
     public Transform transform => this.collider.transform;
   }

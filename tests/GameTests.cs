@@ -77,10 +77,12 @@ public class GameTests {
     Assert.Contains("Point(Clone): +1", screen);
 
     Player.singleton.addAmmo(5);
+    run($"swipe {Math.Sign(side.x) * -30} {Math.Sign(side.z) * -30}");
+    Assert.Contains("Ammo: 4", screen);
     UnityEngine.Object.Instantiate(Spawner.singleton.enemyPrefab, side, Quaternion.identity);
     run("key " + (side.x > 0 ? "RightArrow" : side.x < 0 ? "LeftArrow" : side.z > 0 ? "UpArrow" : "DownArrow"));
     Assert.Equal(2, Game.singleton.getScore());
-    Assert.Contains("Ammo: 4", screen);
+    Assert.Contains("Ammo: 3", screen);
   }
 
   [Fact]
