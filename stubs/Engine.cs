@@ -107,14 +107,8 @@ namespace UnityEngine {
       Time.deltaTime = (float)scaled;
       Engine.send("Update");
 
-      foreach (var routine in Engine.routines.ToArray()) {
-        if (Engine.routines.Contains(routine) && routine.owner.live && routine.ready) {
-          routine.advance();
-        }
-      }
-      foreach (var routine in Engine.routines.Where(routine => routine.wait is WaitForEndOfFrame).ToArray()) {
-        routine.advance();
-      }
+      Engine.advance(routine => routine.ready);
+      Engine.advance(routine => routine.wait is WaitForEndOfFrame);
 
       foreach (var (obj, time) in Engine.destroys.Where(pending => pending.time <= Time.now + 1e-6).ToArray()) {
         Engine.destroys.Remove((obj, time));
@@ -160,6 +154,17 @@ namespace UnityEngine {
 
     static MonoBehaviour[] behaviours() {
       return Engine.scene.SelectMany(obj => obj.components).OfType<MonoBehaviour>().ToArray();
+    }
+
+    /// <summary>
+    /// Advances the coroutines that are due, skipping any that an earlier one stopped.
+    /// </summary>
+    static void advance(Func<Routine, bool> due) {
+      foreach (var routine in Engine.routines.ToArray()) {
+        if (Engine.routines.Contains(routine) && routine.owner.live && due(routine)) {
+          routine.advance();
+        }
+      }
     }
 
     static void send(string message, params object[] arguments) {

@@ -19,26 +19,28 @@ namespace UnityEngine {
     internal Vector3 max => this.transform.position + this.size * 0.5f;
 
     internal bool overlaps(Vector3 min, Vector3 max) {
-      return Enumerable.Range(0, 3).All(i => this.min[i] < max[i] && min[i] < this.max[i]);
+      var (low, high) = (this.min, this.max);
+      return Enumerable.Range(0, 3).All(i => low[i] < max[i] && min[i] < high[i]);
     }
 
     /// <summary>
     /// How far along the ray it enters the box; none if it misses or starts inside.
     /// </summary>
     internal float? entry(Vector3 origin, Vector3 direction) {
-      if (Enumerable.Range(0, 3).All(i => this.min[i] <= origin[i] && origin[i] <= this.max[i])) {
+      var (min, max) = (this.min, this.max);
+      if (Enumerable.Range(0, 3).All(i => min[i] <= origin[i] && origin[i] <= max[i])) {
         return null;
       }
       float near = 0, far = float.MaxValue;
       for (var i = 0; i < 3; i++) {
         if (Math.Abs(direction[i]) < 1e-6f) {
-          if (origin[i] < this.min[i] || origin[i] > this.max[i]) {
+          if (origin[i] < min[i] || origin[i] > max[i]) {
             return null;
           }
           continue;
         }
-        var a = (this.min[i] - origin[i]) / direction[i];
-        var b = (this.max[i] - origin[i]) / direction[i];
+        var a = (min[i] - origin[i]) / direction[i];
+        var b = (max[i] - origin[i]) / direction[i];
         near = Math.Max(near, Math.Min(a, b));
         far = Math.Min(far, Math.Max(a, b));
       }
