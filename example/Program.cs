@@ -54,7 +54,7 @@ public static class Shell {
       if (target == null) {
         return "nothing named " + words[1] + " is shown";
       }
-      target.SendMessage("OnMouseDown");
+      Engine.click(target.gameObject);
       Engine.frame();
     }
     else if (command == "press" && words.Length == 2 && Scenes.buttons.TryGetValue(words[1], out var button)) {

@@ -35,6 +35,8 @@ public class Drop : MonoBehaviour {
         this.audioSource.clip = this.pickupSound;
         // Removal waits for the pickup sound, because the AudioSource is on this object.
         GameObject.Destroy(this.gameObject, this.pickupSound.length);
+        // Disabling the collider stops further clicks of this drop until it is removed.
+        this.GetComponent<Collider>().enabled = false;
       }
     }
     // 弾薬なら弾薬を5回復する
@@ -46,6 +48,7 @@ public class Drop : MonoBehaviour {
         Player.singleton.addAmmo(5);
         this.audioSource.clip = this.pickupSound;
         GameObject.Destroy(this.gameObject, this.pickupSound.length);
+        this.GetComponent<Collider>().enabled = false;
       }
     }
 

@@ -4,6 +4,12 @@ using UnityEngine;
 public class Shake : MonoBehaviour {
 
   /// <summary>
+  /// 動いている振動の数と、振動前の向き
+  /// </summary>
+  int shakes = 0;
+  Quaternion restRotation;
+
+  /// <summary>
   /// 振動する
   /// </summary>
   public void shake() {
@@ -15,7 +21,11 @@ public class Shake : MonoBehaviour {
   /// </summary>
   /// <returns>コルーチン</returns>
   IEnumerator shakeCoroutine() {
-    var originRotation = transform.rotation;
+    // A shake that starts while another runs keeps the rotation from before the first one.
+    if (this.shakes++ == 0) {
+      this.restRotation = transform.rotation;
+    }
+    var originRotation = this.restRotation;
     var intensity = 0.02f;
     var decay = 0.001f;
 
@@ -34,7 +44,8 @@ public class Shake : MonoBehaviour {
       yield return new WaitForEndOfFrame();
     }
 
-    // Puts back the rotation captured when this shake started.
+    // Puts back the rotation from before the shakes.
+    this.shakes--;
     transform.rotation = originRotation;
   }
 }

@@ -74,6 +74,15 @@ namespace UnityEngine {
       Input.buttonHeld = (Input.buttonHeld || down) && !up;
     }
 
+    /// <summary>
+    /// A click on the object: the engine sends OnMouseDown only through an enabled collider.
+    /// </summary>
+    public static void click(GameObject obj) {
+      if (Engine.colliders().Any(collider => collider.gameObject == obj)) {
+        obj.transform.SendMessage("OnMouseDown");
+      }
+    }
+
     public static void clearPrefs() {
       PlayerPrefs.values.Clear();
     }

@@ -143,7 +143,7 @@ public class GameTests {
   }
 
   static void click(Drop drop) {
-    drop.SendMessage("OnMouseDown");
+    Engine.click(drop.gameObject);
     Engine.frame();
   }
 
@@ -155,6 +155,8 @@ public class GameTests {
     first.SendMessage("die");
     var medkit = dropOf("Medkit");
     var ammo = dropOf("Ammo");
+    click(medkit);
+    click(ammo);
     click(medkit);
     click(ammo);
     Assert.Contains("Ammo: 5 | Medkits: 1", screen);
@@ -179,6 +181,10 @@ public class GameTests {
     Player.singleton.addMedkit(-1);
     Assert.StartsWith("GameoverScore: SCORE 3 | Best: NEW BEST 3", screen);
     Assert.Equal(3, Register.getInt("bestScore"));
+    run("wait 0.1");
+    Camera.main.GetComponent<Shake>().shake();
+    run("wait 1");
+    Assert.Equal(Quaternion.identity, Camera.main.transform.rotation);
     run("press replay; tap");
     Game.singleton.addScore(1);
     Player.singleton.addMedkit(-1);
