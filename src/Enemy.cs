@@ -72,7 +72,7 @@ public class Enemy : MonoBehaviour {
       // The ray starts 1 unit up and reaches 4 units forward. Anything on rayMask stops the enemy;
       // only a collider named "Player" is attacked, at most once per attackCoolDown second.
       if (Physics.Raycast(this.transform.position+Vector3.up, this.transform.forward, out hit, 4, rayMask)) {
-        if (Time.time > this.nextAttackTime && hit.collider.name == "Player" && Time.time > this.nextAttackTime) {
+        if (Time.time > this.nextAttackTime && hit.collider.name == "Player") {
           this.nextAttackTime = Time.time + this.attackCoolDown;
           // Each hit costs one medkit.
           Player.singleton.addMedkit(-1);
