@@ -143,8 +143,8 @@ public class Player : MonoBehaviour {
     this.ammo = Mathf.Clamp(this.ammo + amount, 0, Player.maxAmmo);
     this.ammoText.text = this.ammo.ToString();
 
-    // The divisor 10 matches maxAmmo. Ammo 7 gives a bar scale of 0.7.
-    var value01 = this.ammo/10.0f;
+    // Ammo 7 gives a bar scale of 0.7.
+    var value01 = this.ammo/(float)Player.maxAmmo;
     this.ammoBar.transform.localScale = new Vector3(1, value01, 1);
     this.ammoBar.color = Color.Lerp(new Color(1, 0, 0), new Color(0, 0.75f, 0), value01);
   }
@@ -155,7 +155,7 @@ public class Player : MonoBehaviour {
     this.medkit = Mathf.Clamp(this.medkit + amount, -1, Player.maxMedkit);
     this.medkitText.text = this.medkit.ToString();
 
-    var value01 = this.medkit/10.0f;
+    var value01 = this.medkit/(float)Player.maxMedkit;
     this.medkitBar.transform.localScale = new Vector3(1, value01, 1);
     this.medkitBar.color = Color.Lerp(new Color(1, 0, 0), new Color(0, 0.75f, 0), value01);
 

@@ -41,7 +41,7 @@ public class Spawner : MonoBehaviour {
     Spawner.singleton = this;
 
     while (true) {
-      var pos = this.poses[Random.Range(0, 4)];
+      var pos = this.poses[Random.Range(0, this.poses.Length)];
 
       // A point is skipped if an enemy is within a 4-unit half-extent box there. The wait still
       // happens.
