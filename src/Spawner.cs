@@ -15,7 +15,7 @@ public class Spawner : MonoBehaviour {
   /// <summary>
   /// 敵湧きレート
   /// </summary>
-  float walkRate = 0.8f;
+  float spawnRate = 0.8f;
 
   /// <summary>
   /// 敵湧き最大スピード
@@ -49,10 +49,10 @@ public class Spawner : MonoBehaviour {
         Instantiate(this.enemyPrefab, pos, Quaternion.identity);
       }
 
-      yield return new WaitForSeconds(this.walkRate);
+      yield return new WaitForSeconds(this.spawnRate);
       // Each attempt shortens the interval by 0.002, so it goes from 0.8 to 0.4 after 200
       // attempts.
-      this.walkRate = Mathf.Max(this.minRate, this.walkRate - this.accelerate);
+      this.spawnRate = Mathf.Max(this.minRate, this.spawnRate - this.accelerate);
     }
 	}
 }
